@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class DataInserter : MonoBehaviour {
+
+	string CreateListingUrl = "https://market.example/GOLDRUSH/insertListing.php";
+
+	// Use this for initialization
+	void Start () {
+
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+
+	public void CreateListing(string username, string resource, int amount, int price)
+    {
+		WWWForm postform = new WWWForm();
+		postform.AddField("usernamePost", username);
+		postform.AddField("resourcePost", resource);
+		postform.AddField("amountPost", amount);
+		postform.AddField("pricePost", price);
+
+		WWW www = new WWW(CreateListingUrl, postform);
+		Debug.Log(www.text);
+	}
+}
