@@ -193,8 +193,8 @@ namespace Example
                 slot.amountText = Label("Amount", o, "");
             }
 
-            // The town hall: its upgrade panel opens and closes over the screen.
-            GameObject panel = Obj("Panel", townHallScreen, false);
+            // The town hall: its upgrade panel closes and opens again over the screen.
+            GameObject panel = Obj("Panel", townHallScreen);
             TownHall townHall = panel.AddComponent<TownHall>();
             townHall.levelText = Label("Level", panel, "");
             townHall.upgradebutton = Btn("Upgrade", panel, "Upgrade", townHall.upgradeTownhall);
@@ -336,7 +336,11 @@ namespace Example
         static GameObject Obj(string name, GameObject parent, bool active = true)
         {
             GameObject o = new GameObject(name);
-            if (parent != null) o.transform.parent = parent.transform;
+            if (parent != null)
+            {
+                o.transform.parent = parent.transform;
+                o.transform.localPosition = Vector3.zero;
+            }
             o.SetActive(active);
             return o;
         }

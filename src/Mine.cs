@@ -71,6 +71,8 @@ public class Mine : MonoBehaviour
     /// </summary>
     private bool bStart = false;
 
+    private bool gainingXp = false;
+
     private void Start()
 	{
 		// Sibling order sets the index. The index picks the save tag and decides which mine must
@@ -304,9 +306,12 @@ public class Mine : MonoBehaviour
 
 	/// <summary>
 	/// Adds xpPerSec once per second, so filling to 100 takes about 100 / 0.002315 ≈ 43,200 steps.
+	/// Start, loadMineData and EasySaveManager.loadScreens all start it, so only the first loop runs.
 	/// </summary>
 	public IEnumerator gainXp()
 	{
+        if (gainingXp) yield break;
+        gainingXp = true;
         while (true)
         {
             if (xp < 100)

@@ -21,6 +21,7 @@ namespace UnityEngine
         static int sceneToLoad = -1;
         static bool quitRequested;
         static double clock;
+        static int physicsSteps;
 
         /// <summary>The build scenes by index, each a method that creates its objects.</summary>
         public static readonly List<Action> buildScenes = new List<Action>();
@@ -64,6 +65,7 @@ namespace UnityEngine
                 Send(b, "Start");
             }
             StepPhysics();
+            physicsSteps++;
             Resume(true);
             foreach (MonoBehaviour b in behaviours.ToArray())
                 if (b.started && b.isActiveAndEnabled) Send(b, "Update");
@@ -182,6 +184,7 @@ namespace UnityEngine
                 {
                     c.waitingFor = c.routine.Current;
                     c.sinceFrame = frameCount;
+                    c.sincePhysics = physicsSteps;
                     c.sinceTime = clock;
                     return;
                 }
@@ -195,11 +198,13 @@ namespace UnityEngine
         {
             foreach (Coroutine c in coroutines.ToArray())
             {
+                // WaitForFixedUpdate resumes after the first physics step that follows the yield.
                 if (c.finished || (c.waitingFor is WaitForFixedUpdate) != afterPhysics) continue;
                 WaitForSeconds seconds = c.waitingFor as WaitForSeconds;
                 WWW www = c.waitingFor as WWW;
                 bool due = seconds != null ? clock + 1e-4 >= c.sinceTime + seconds.seconds
                     : www != null ? www.isDone
+                    : afterPhysics ? physicsSteps > c.sincePhysics
                     : frameCount > c.sinceFrame;
                 if (due) Step(c);
             }

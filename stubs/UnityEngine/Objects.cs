@@ -198,7 +198,7 @@ namespace UnityEngine
         internal readonly MonoBehaviour owner;
         internal readonly IEnumerator routine;
         internal object waitingFor;
-        internal int sinceFrame;
+        internal int sinceFrame, sincePhysics;
         internal double sinceTime;
         internal bool finished;
 
