@@ -269,9 +269,10 @@ namespace Example
             // The potion shop.
             GameObject shopParticles = Particles("Particles", potionShop).gameObject;
             shopParticles.AddComponent<ParticleAttraction>();
+            GameObject potionPanels = Obj("Potions", potionShop);
             for (int i = 0; i < 6; i++)
             {
-                GameObject o = Obj("Potion" + (i + 1), potionShop);
+                GameObject o = Obj("Potion" + (i + 1), potionPanels);
                 BuyPotionPanel buy = o.AddComponent<BuyPotionPanel>();
                 buy.index = i;
                 buy.potionImage = Img("Image", o, null);
