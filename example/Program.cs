@@ -75,7 +75,10 @@ namespace Example
                 case "quit": Application.Quit(); break;
                 default: return "commands: click PATH, type PATH TEXT, drag FROM TO, wait SECONDS, pause, resume, focus off|on, show, quit\n";
             }
+            GameObject firstRoot = EngineHost.sceneRoots[0];
             EngineHost.Frame(FrameTime);
+            // A scene loaded after that frame gets its first frame too, as at the start.
+            if (EngineHost.sceneRoots[0] != firstRoot) EngineHost.Frame(FrameTime);
             return output;
         }
 

@@ -49,7 +49,9 @@ public class Intro : MonoBehaviour {
 		// With no stored login the save file is guest.sg, shared by every player who is not signed
 		// in.
 		if (username == string.Empty) username = "Guest";
-		if (ES2.Exists(username + ".sg")) EasySaveManager.instance.loadGame();
+		// Mine.Start writes its drop time into the file before any save, so a save is known by the
+		// tag that saveGame writes last.
+		if (ES2.Exists(username + ".sg?tag=Mines")) EasySaveManager.instance.loadGame();
 		Debug.Log("LoginUsername: " + username + " savegame exist: " + ES2.Exists(username + ".sg"));
 		usernameText.text = "Hi, " + username + "!";
 	}

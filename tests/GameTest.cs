@@ -37,6 +37,7 @@ public abstract class GameTest
     protected static void Run(params string[] lines)
     {
         foreach (string line in lines) Assert.Equal("", Game.Run(line));
+        Assert.Empty(EngineHost.errors);
     }
 
     /// <summary>
