@@ -14,9 +14,10 @@ public class StatusBar : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        // Sets the label once at start, because Update skips a balance equal to previousGC, which
-        // starts at 0.
+        // Sets the label once at start and remembers that balance, so Update shows any later
+        // change, a loaded balance of 0 included.
         gcText.text = CurrencyConverter.instance.CurrencyToString( ResourcesManager.instance.gameCoins ) + "gc";
+        previousGC = ResourcesManager.instance.gameCoins;
 	}
 	
 	// Update is called once per frame
