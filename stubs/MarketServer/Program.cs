@@ -18,13 +18,14 @@ public class Program
         public bool Sold;
     }
 
-    static readonly List<Listing> listings = new List<Listing>();
     static int nextId = 1;
 
     public static void Main(string[] args) => Serve(int.Parse(args[0]), CancellationToken.None).Wait();
 
+    /// <summary>Each server keeps its own listings, from none.</summary>
     public static async Task Serve(int port, CancellationToken token)
     {
+        var listings = new List<Listing>();
         var listener = new HttpListener();
         listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
         listener.Start();
@@ -36,12 +37,12 @@ public class Program
                 HttpListenerContext ctx;
                 try { ctx = await listener.GetContextAsync(); }
                 catch (Exception) when (token.IsCancellationRequested) { break; }
-                Handle(ctx);
+                Handle(ctx, listings);
             }
         }
     }
 
-    static void Handle(HttpListenerContext ctx)
+    static void Handle(HttpListenerContext ctx, List<Listing> listings)
     {
         var f = new Dictionary<string, string>();
         foreach (string pair in new StreamReader(ctx.Request.InputStream).ReadToEnd().Split('&'))
@@ -62,7 +63,7 @@ public class Program
                     reply = "Listing created";
                     break;
                 case "listingsData":
-                    reply = Format(l => !l.Sold && l.Resource == Get("resourcePost") && l.User != user);
+                    reply = Format(listings, l => !l.Sold && l.Resource == Get("resourcePost") && l.User != user);
                     break;
                 case "buyListing":
                     foreach (var l in listings.Where(l => l.Id.ToString() == Get("idPost")))
@@ -70,7 +71,7 @@ public class Program
                     reply = "Listing bought";
                     break;
                 case "ownerListingsData":
-                    reply = Format(l => l.Sold && l.User == user);
+                    reply = Format(listings, l => l.Sold && l.User == user);
                     break;
                 case "removeSoldListings":
                     listings.RemoveAll(l => l.Sold && l.User == user);
@@ -82,6 +83,6 @@ public class Program
         ctx.Response.Close(Encoding.UTF8.GetBytes(reply ?? ""), false);
     }
 
-    static string Format(Func<Listing, bool> match) => string.Concat(listings.Where(match).Select(l =>
+    static string Format(List<Listing> listings, Func<Listing, bool> match) => string.Concat(listings.Where(match).Select(l =>
         $"ID:{l.Id}|Username:{l.User}|Resource:{l.Resource}|Amount:{l.Amount}|Price:{l.Price};"));
 }
