@@ -144,9 +144,7 @@ public class Factory : MonoBehaviour
                 costText0.gameObject.SetActive(true);
                 costText0.text = "200 Copper + 200 Steel";
                 costText1.gameObject.SetActive(true);
-                // manufactureTrophy checks and takes 2000 Coal for this recipe, not the 200 shown
-                // here.
-                costText1.text = "250 Copper + 100 Steel + 200 Coal";
+                costText1.text = "250 Copper + 100 Steel + 2000 Coal";
                 costText2.gameObject.SetActive(true);
                 costText2.text = "500 Copper + 500 Bronze";
                 break;
@@ -298,7 +296,7 @@ public class Factory : MonoBehaviour
                 costText0.gameObject.SetActive(true);
                 costText0.text = "200 Copper + 200 Steel";
                 costText1.gameObject.SetActive(true);
-                costText1.text = "250 Copper + 100 Steel + 200 Coal";
+                costText1.text = "250 Copper + 100 Steel + 2000 Coal";
                 costText2.gameObject.SetActive(true);
                 costText2.text = "500 Copper + 500 Bronze";
                 break;

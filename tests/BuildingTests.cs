@@ -47,6 +47,7 @@ public class BuildingTests : GameTest
             Coins = costs[level - 1];
             Run("wait 2", "click FactoryScreen/Upgrade");
             Assert.Equal((level + 1, 0f), (Factory.instance.level, Coins));
+            if (level == 3) Assert.Equal("250 Copper + 100 Steel + 2000 Coal", Text("FactoryScreen/Recipe1"));
         }
         Assert.False(Find("FactoryScreen/Upgrade").activeSelf);
         Assert.Equal("100 Diamond", Text("FactoryScreen/Recipe1"));
@@ -61,6 +62,8 @@ public class BuildingTests : GameTest
         Run("click FactoryScreen/Trophies/Trophy3/Unlocked/Select");
         Assert.Equal(("Level: 3", "150 Bronze", "200 Bronze + 200 steel + 200coal"), (Text("FactoryScreen/Level"), Text("FactoryScreen/Recipe0"), Text("FactoryScreen/Recipe2")));
         Assert.False(Find("FactoryScreen/Recipe1").activeSelf);
+        Run("click FactoryScreen/Trophies/Trophy4/Unlocked/Select");
+        Assert.Equal("250 Copper + 100 Steel + 2000 Coal", Text("FactoryScreen/Recipe1"));
         Run("click FactoryScreen/Trophies/Trophy8/Unlocked/Select");
         Assert.Equal("900 Gold", Text("FactoryScreen/Recipe1"));
         Assert.False(Find("FactoryScreen/Recipe0").activeSelf || Find("FactoryScreen/Recipe2").activeSelf);
