@@ -215,7 +215,7 @@ namespace UnityEngine
         // OnTriggerEnter and OnTriggerExit.
         static void StepPhysics()
         {
-            Component[] colliders = behaviours.Count == 0 ? new Component[0] : roots.ToArray()
+            Component[] colliders = roots.ToArray()
                 .SelectMany(r => r.GetComponentsInChildren<Component>())
                 .Where(c => (c is BoxCollider2D || c is BoxCollider) && ((Behaviour)c).enabled).ToArray();
             HashSet<(Component, Component)> now = new HashSet<(Component, Component)>();
