@@ -39,7 +39,12 @@ namespace Example
         /// <summary>Runs one typed command and the frames it takes; returns what it prints.</summary>
         public static string Run(string line)
         {
-            string[] words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+            try { return Act(line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries)); }
+            catch (Exception e) when (e is ArgumentException || e is IndexOutOfRangeException || e is FormatException) { return e.Message + "\n"; }
+        }
+
+        static string Act(string[] words)
+        {
             if (words.Length == 0) return "";
             string output = "";
             switch (words[0])
