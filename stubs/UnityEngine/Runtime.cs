@@ -95,7 +95,11 @@ namespace UnityEngine
             Save();
         }
 
-        public static void Save() { File.WriteAllText(loadedFrom, JsonSerializer.Serialize(Values())); }
+        public static void Save()
+        {
+            string json = JsonSerializer.Serialize(Values());
+            File.WriteAllText(loadedFrom, json);
+        }
     }
 
     public static class LayerMask
