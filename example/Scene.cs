@@ -27,7 +27,8 @@ namespace Example
             GameObject marketScreen = Obj("MarketScreen", null, false);
 
             // Start order: the save manager, the factory, the resources, the potions and the market
-            // before the other managers, Intro, and then the mines.
+            // before the other managers, Intro, the achievements (which need its connection), and
+            // then the mines.
             EasySaveManager saves = managers.AddComponent<EasySaveManager>();
             Factory factory = factoryScreen.AddComponent<Factory>();
             ResourcesManager resourcesManager = managers.AddComponent<ResourcesManager>();
@@ -40,7 +41,6 @@ namespace Example
             managers.AddComponent<CurrencyConverter>();
             GameManager gameManager = managers.AddComponent<GameManager>();
             ShopManager shop = managers.AddComponent<ShopManager>();
-            AchievementsManager achievements = managers.AddComponent<AchievementsManager>();
             LeaderboardManager leaderboard = managers.AddComponent<LeaderboardManager>();
             Social social = managers.AddComponent<Social>();
             ChangeScene changeScene = managers.AddComponent<ChangeScene>();
@@ -76,6 +76,7 @@ namespace Example
 
             GameObject introObject = Obj("Intro", null);
             Intro intro = introObject.AddComponent<Intro>();
+            AchievementsManager achievements = managers.AddComponent<AchievementsManager>();
             intro.usernameText = Label("Greeting", introObject, "");
             intro.musicAudioSource = Obj("Music", introObject).AddComponent<AudioSource>();
             Btn("Logout", introObject, "Log out", gameManager.loadLoginScene);
@@ -138,7 +139,7 @@ namespace Example
                 mine.levelText = Label("Level", mine.unlockedMine, "1");
                 mine.speedText = Label("Speed", mine.unlockedMine, "x1");
                 mine.resourceDropTimerText = Label("Timer", mine.unlockedMine, "");
-                mine.unlockButton = Btn("Unlock", o, "Unlock 10gc", mine.unlockMine);
+                mine.unlockButton = Btn("Unlock", mine.lockedMine, "Unlock 10gc", mine.unlockMine);
                 mine.unlockButton.gameObject.SetActive(false);
                 mine.upgradeButton = Btn("Upgrade", mine.unlockedMine, "Upgrade", mine.upgradeMine);
                 mine.upgradeButton.gameObject.SetActive(false);
@@ -260,8 +261,8 @@ namespace Example
                 sell.index = i;
                 sell.trophyImage = Img("Image", o, null);
                 sell.lvlText = Label("Level", o, "");
-                sell.sellPriceText = Label("Price", o, "");
                 sell.sellButton = Btn("Sell", o, "Sell", null);
+                sell.sellPriceText = Label("Price", sell.sellButton.gameObject, "");
                 sell.GCParticles = warehouseParticles;
                 sell.resetPanel();
             }
@@ -312,13 +313,14 @@ namespace Example
                 sell.sellBtn = Btn("Sell", o, "Sell", null);
             }
             market.resourceBuyPanels = Obj("Buy", marketScreen);
-            market.resourceBuyPanels.AddComponent<DataLoader>();
+            DataLoader dataLoader = market.resourceBuyPanels.AddComponent<DataLoader>();
             GameObject marketParticles = Particles("Particles", marketScreen).gameObject;
             for (int i = 0; i < 4; i++)
             {
                 GameObject o = Obj("Listing" + (i + 1), market.resourceBuyPanels);
                 ResourceBuyPanel buy = o.AddComponent<ResourceBuyPanel>();
                 buy.index = i;
+                buy.dl = dataLoader;
                 buy.resourceImage = Img("Image", o, Sprite("coal"));
                 buy.listingText = Label("Text", o, "Listing not available!");
                 buy.buyBtn = Btn("Buy", o, "Buy", null);

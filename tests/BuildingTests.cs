@@ -79,7 +79,7 @@ public class BuildingTests : GameTest
         Assert.Equal("Done!", Text("FactoryScreen/Level"));
         Run("wait 1");
         Assert.Equal("Level: 1", Text("FactoryScreen/Level"));
-        Assert.Equal("Sell for: 0.6gc", Text("WarehouseScreen/Trophies/Slot1/Price"));
+        Assert.Equal("Sell for: 0.6gc", Text("WarehouseScreen/Trophies/Slot1/Sell/Price"));
         Assert.False(Find("WarehouseScreen").activeSelf);
 
         Run("click FactoryScreen/Recipe2/Make");
@@ -135,8 +135,9 @@ public class BuildingTests : GameTest
         Run("click FactoryScreen/Recipe2/Make", "click Map/Warehouse", "click WarehouseScreen/Trophies/Slot1/Sell");
         Assert.Equal(20.6f, Coins);
         Assert.Equal("PickupGold", Find("Managers").GetComponent<AudioSource>().playedClips[^1].name);
-        Assert.Equal("Sell for: 1.25gc", Text("WarehouseScreen/Trophies/Slot1/Price"));
+        Assert.Equal("Sell for: 1.25gc", Text("WarehouseScreen/Trophies/Slot1/Sell/Price"));
         Assert.False(Find("WarehouseScreen/Trophies/Slot2/Sell").activeSelf);
+        Assert.False(Find("WarehouseScreen/Trophies/Slot2").GetComponent<TrophySellPanel>().sellPriceText.gameObject.activeInHierarchy);
     }
 
     [Fact]

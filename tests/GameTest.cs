@@ -30,6 +30,7 @@ public abstract class GameTest
         Factory.trophies = new List<Trophy>();
         PaymentManager.paidForTesting = false;
         UM_GameServiceManager.instance.scores.Clear();
+        typeof(GooglePlayConnection).GetProperty("State").SetValue(null, GPConnectionState.STATE_DISCONNECTED);
     }
 
     protected static void Start(string user = null) { Game.Start(user); }

@@ -7,7 +7,11 @@ public class GameTests : GameTest
     public void StartGreetsThePlayerConnectsAndAppliesTheSettings()
     {
         PlayerPrefs.SetInt("FPS", 30);
-        Start("alice");
+        System.IO.StringWriter log = new System.IO.StringWriter();
+        System.IO.TextWriter console = System.Console.Out;
+        System.Console.SetOut(log);
+        try { Start("alice"); } finally { System.Console.SetOut(console); }
+        Assert.Contains("Total Achievements:0", log.ToString());
         Assert.Equal("Hi, alice!", Text("Intro/Greeting"));
         Assert.Equal((30, 1), (Application.targetFrameRate, PlayerPrefs.GetInt("AutoLogIn")));
         Assert.Equal(GPConnectionState.STATE_CONNECTED, GooglePlayConnection.State);

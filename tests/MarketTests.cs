@@ -58,6 +58,8 @@ public class MarketTests : GameTest, IDisposable
     public void MarketRefusesBadPricesShortStockAndShortCoins()
     {
         Play("carol");
+        Run("click MarketScreen/Buy/Listing1/Buy");
+        Assert.Equal(("Listing not available!", 20f), (Text("MarketScreen/Buy/Listing1/Text"), Coins));
         Run("type MarketScreen/Sell/Sell50/Price five", "click MarketScreen/Sell/Sell50/Sell");
         Assert.Equal("Invalid price!", Text("MarketScreen/Sell/Sell50/Amount"));
         Run("wait 3", "type MarketScreen/Sell/Sell50/Price 5", "click MarketScreen/Sell/Sell50/Sell");

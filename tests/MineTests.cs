@@ -36,18 +36,19 @@ public class MineTests : GameTest
     public void NextMineUnlocksForTenCoinsOnceThePreviousHasFullXp()
     {
         Start();
-        Assert.False(Find("Mines/Content/Mine2/Unlock").activeSelf);
+        Assert.False(Find("Mines/Content/Mine2/Locked/Unlock").activeSelf);
         Reload(12);
         Assert.True(Mine(1).xp >= 100);
         Coins = 4;
-        Run("click Mines/Content/Mine2/Unlock");
-        Assert.Equal("6gc more required!", Text("Mines/Content/Mine2/Unlock/Text"));
+        Run("click Mines/Content/Mine2/Locked/Unlock");
+        Assert.Equal("6gc more required!", Text("Mines/Content/Mine2/Locked/Unlock/Text"));
         Run("wait 2");
-        Assert.Equal("Unlock 10gc", Text("Mines/Content/Mine2/Unlock/Text"));
+        Assert.Equal("Unlock 10gc", Text("Mines/Content/Mine2/Locked/Unlock/Text"));
         Coins = 25;
-        Run("click Mines/Content/Mine2/Unlock", "wait 2");
+        Run("click Mines/Content/Mine2/Locked/Unlock", "wait 2");
         Assert.Equal(15, Coins);
         Assert.True(Mine(2).unlocked && Find("Mines/Content/Mine2/Unlocked").activeSelf);
+        Assert.False(Find("Mines/Content/Mine2/Locked/Unlock").activeInHierarchy);
         Assert.True(Mine(2).xp > 0);
     }
 

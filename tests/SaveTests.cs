@@ -17,7 +17,7 @@ public class SaveTests : GameTest
         Assert.False(File.Exists(Path.Combine(dataFolder, "Guest.sg")));
         Reload(6, "alice");
         Assert.Equal((7f, 2, 2, 1), (Coins, TownHall.level, Factory.instance.level, Factory.trophies.Count));
-        Assert.Equal("Sell for: 0.6gc", Text("WarehouseScreen/Trophies/Slot1/Price"));
+        Assert.Equal("Sell for: 0.6gc", Text("WarehouseScreen/Trophies/Slot1/Sell/Price"));
         Assert.True(Find("FactoryScreen/Trophies/Trophy2/Unlocked").activeSelf);
         Assert.Equal(6 * 3600 * 0.002315f, Mine(1).xp, 0);
         Assert.False(Find("MineScreen").activeSelf || Find("WarehouseScreen").activeSelf);
