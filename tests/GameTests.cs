@@ -44,6 +44,9 @@ public class GameTests : GameTest
         Coins = 0.6f;
         Run("wait 0.1");
         Assert.Equal("0.6gc", Text("StatusBar/Coins"));
+        Coins = 9.6f;
+        Run("click Map/Potions", "click PotionShopScreen/Potions/Potion2/Buy");
+        Assert.Equal("7.6gc", Text("StatusBar/Coins"));
         Coins = 0;
         Reload(0);
         Assert.Equal("0gc", Text("StatusBar/Coins"));
