@@ -24,6 +24,7 @@ public class EasySaveManager : MonoBehaviour
     public GameObject PotionsScreen;
 
     bool bFocus = false;
+    long focusLostTicks = 0;
 
     /// <summary>
     /// saveGame writes one entry per mine by position, so Mine.mines must not have more than 5
@@ -74,11 +75,12 @@ public class EasySaveManager : MonoBehaviour
         if (!focus)
         {
             bFocus = false;
+            focusLostTicks = System.DateTime.Now.Ticks;
         }
         else
         {
             // Offline experience is credited only when focus comes back after being lost, not on
-            // the first focus after Start.
+            // the first focus after Start, and only when the player has a save.
             if (!bFocus)
             {
                 bFocus = true;
@@ -89,6 +91,11 @@ public class EasySaveManager : MonoBehaviour
                     username = "Guest";
                 }
 
+                if (!ES2.Exists(username + ".sg?tag=Mines"))
+                {
+                    return;
+                }
+
                 // This local array hides the field; entries are matched to mines by index.
                 minesData[] allMinesData = ES2.LoadArray<minesData>(username + ".sg?tag=Mines");
                 int i = 0;
@@ -97,9 +104,11 @@ public class EasySaveManager : MonoBehaviour
                     if (mine != null)
                     {
                         long ticks;
-                        // A LastTime that does not parse leaves ticks at 0, which counts every
-                        // tick since 0001 as elapsed time.
                         long.TryParse(allMinesData[i].LastTime, out ticks);
+                        // Time away counts from the later of the save and the loss of focus, so
+                        // play time and time already credited are not credited again. A LastTime
+                        // that does not parse leaves ticks at 0, so the loss of focus counts.
+                        ticks = System.Math.Max(ticks, focusLostTicks);
 
                         long ticksDiffrence = System.DateTime.Now.Ticks - ticks;
 

@@ -24,18 +24,19 @@ public class SaveTests : GameTest
     }
 
     [Fact]
-    public void PauseSavesAndFocusComingBackCreditsTheTimeAway()
+    public void PauseSavesAndFocusComingBackCreditsTheTimeAwayOnce()
     {
         Start();
         Run("pause");
         Assert.True(File.Exists(Path.Combine(dataFolder, "Guest.sg")));
-        minesData[] mines = ES2.LoadArray<minesData>("Guest.sg?tag=Mines");
-        mines[0].LastTime = (System.DateTime.Now.Ticks - System.TimeSpan.FromHours(1).Ticks).ToString();
-        ES2.Save(mines, "Guest.sg?tag=Mines");
         float xp = Mine(1).xp;
         Run("resume", "focus on");
         Assert.Equal(xp, Mine(1).xp);
+        Run("focus off", "pause");
+        System.Threading.Thread.Sleep(2100);
+        Run("resume", "focus on");
+        Assert.Equal(xp + 2 * 0.002315f, Mine(1).xp, 0.001);
         Run("focus off", "focus on");
-        Assert.Equal(xp + 3600 * 0.002315f, Mine(1).xp, 1);
+        Assert.Equal(xp + 2 * 0.002315f, Mine(1).xp, 0.001);
     }
 }
