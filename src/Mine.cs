@@ -98,17 +98,14 @@ public class Mine : MonoBehaviour
 		}
 
 		levelText.text = level.ToString();
-        // This only acts on an unlocked mine, which at this point is only mine 0. It also stamps
-        // the drop time as now and saves it.
-        dropResources(1);
 
 		username = PlayerPrefs.GetString("LoginUsername");
 		if (username == string.Empty)
 		{
 			username = "Guest";
 		}
-		// A saved time replaces the one stamped above. The key names the player's ".sg" file with
-		// one tag per mine, so each player and each mine keeps a separate timer.
+		// The key names the player's ".sg" file with one tag per mine, so each player and each
+		// mine keeps a separate timer.
 		if (ES2.Exists(username + ".sg?tag=LastResourceDropMine" + index))
 		{
 			lastResourceDrop = ES2.Load<long>(username + ".sg?tag=LastResourceDropMine" + index);
@@ -116,6 +113,9 @@ public class Mine : MonoBehaviour
 		}
 		else if(index == 0)
 		{
+            // A new player's first mine gives its first drop, which also stamps the drop time as
+            // now and saves it.
+            dropResources(1);
             lastResourceDrop = System.DateTime.Now.Ticks;
             ES2.Save(lastResourceDrop, username + ".sg?tag=LastResourceDropMine" + index);
         }

@@ -30,6 +30,7 @@ public class MineTests : GameTest
         // 5 h away is two missed drops of 1 coal at level 1; the next lands on the 2-hour grid.
         Assert.Equal(coal + 2, Stock["Coal"]);
         Assert.Matches("^(1h 00m 00s|0h 59m 5[89]s)$", Text("Mines/Content/Mine1/Unlocked/Timer"));
+        Assert.False(System.IO.File.Exists(System.IO.Path.Combine(dataFolder, ".sg")));
     }
 
     [Fact]
