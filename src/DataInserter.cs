@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 public class DataInserter : MonoBehaviour {
@@ -14,7 +15,7 @@ public class DataInserter : MonoBehaviour {
 		
 	}
 
-	public void CreateListing(string username, string resource, int amount, int price)
+	public IEnumerator CreateListing(string username, string resource, int amount, int price)
     {
 		WWWForm postform = new WWWForm();
 		postform.AddField("usernamePost", username);
@@ -23,6 +24,13 @@ public class DataInserter : MonoBehaviour {
 		postform.AddField("pricePost", price);
 
 		WWW www = new WWW(CreateListingUrl, postform);
+		yield return www;
+
+		if (www.error != null)
+		{
+			Debug.Log("CreateListingError: " + www.error);
+			yield break;
+		}
 		Debug.Log(www.text);
 	}
 }

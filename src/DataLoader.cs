@@ -53,10 +53,11 @@ public class DataLoader : MonoBehaviour {
 		WWW mineralsData = new WWW("https://market.example/GOLDRUSH/listingsData.php", form);
 		yield return mineralsData;
 
-		// Errors are only logged. Parsing goes on with whatever text the response has.
+		// On an error nothing is parsed and the panels keep what they show.
 		if (mineralsData.error != null)
 		{
 			Debug.Log("mineralsDataError: " + mineralsData.error);
+			yield break;
 		}
 
 		string mineralsDataString = mineralsData.text;

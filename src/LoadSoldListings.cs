@@ -66,7 +66,6 @@ public class LoadSoldListings : MonoBehaviour
                     yield break;
                 }
 
-                ResourcesManager.instance.gameCoins += int.Parse(price);
                 totalGCGained += int.Parse(price);
             }
 
@@ -74,12 +73,15 @@ public class LoadSoldListings : MonoBehaviour
 
             if (soldListings.Length > 1 && totalGCGained > 0)
             {
-                StartCoroutine(removeSoldListings());
+                StartCoroutine(removeSoldListings(totalGCGained));
             }
         }
     }
     
-    IEnumerator removeSoldListings()
+    /// <summary>
+    /// The sales are credited only once the server has removed them, so they are paid once.
+    /// </summary>
+    IEnumerator removeSoldListings(int totalGCGained)
     {
         string username = "";
 
@@ -97,6 +99,14 @@ public class LoadSoldListings : MonoBehaviour
 
         WWW www = new WWW(removeSoldListingsURL, form);
         yield return www;
+
+        if (www.error != null)
+        {
+            Debug.Log("RemoveSoldListingsError: " + www.error);
+            yield break;
+        }
+
+        ResourcesManager.instance.gameCoins += totalGCGained;
 
         Debug.Log("Sold Listings Deleted!");
         Debug.Log("RemoveSoldListingsResp: " + www.text);

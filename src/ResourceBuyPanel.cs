@@ -107,6 +107,13 @@ public class ResourceBuyPanel : MonoBehaviour
             yield return www;
             Debug.Log(www.text);
 
+            if (www.error != null)
+            {
+                ResourcesManager.instance.gameCoins += cost;
+                StartCoroutine(displayMessage("Failed!"));
+                yield break;
+            }
+
             string resource = dl.GetDataValue(dl.minerals[index], "Resource:");
             string amount = dl.GetDataValue(dl.minerals[index], "Amount:");
 
@@ -127,6 +134,7 @@ public class ResourceBuyPanel : MonoBehaviour
 
     public IEnumerator displayMessage(string message)
     {
+        bool previousInteractable = buyBtn.interactable;
         buyBtn.interactable = false;
 
         Color previousColor = listingText.color;
@@ -140,7 +148,7 @@ public class ResourceBuyPanel : MonoBehaviour
 
         listingText.color = previousColor;
         listingText.text = previousText;
-        buyBtn.interactable = true;
+        buyBtn.interactable = previousInteractable;
     }
     #endregion
 }

@@ -50,6 +50,7 @@ public class ResourceSellPanel : MonoBehaviour
             yield break;
         }
 
+        string resource = Market.instance.selectedResource;
         if (ResourcesManager.instance.Resources[Market.instance.selectedResource] >= amount)
         {
             ResourcesManager.instance.Resources[Market.instance.selectedResource] -= amount;
@@ -65,6 +66,13 @@ public class ResourceSellPanel : MonoBehaviour
             WWW www = new WWW(CreateListingUrl, form);
             yield return www;
             Debug.Log(www.text);
+
+            if (www.error != null)
+            {
+                ResourcesManager.instance.Resources[resource] += amount;
+                StartCoroutine(displayMessage("Failed!"));
+                yield break;
+            }
 
             StartCoroutine(displayMessage("Done!"));
         }
