@@ -116,8 +116,6 @@ public class Mine : MonoBehaviour
             // A new player's first mine gives its first drop, which also stamps the drop time as
             // now and saves it.
             dropResources(1);
-            lastResourceDrop = System.DateTime.Now.Ticks;
-            ES2.Save(lastResourceDrop, username + ".sg?tag=LastResourceDropMine" + index);
         }
         bStart = false;
     }
